@@ -60,7 +60,7 @@ namespace CustomEncryption
             ss(0,string.Empty);
             void ss(int current_recur, string temp)
             {
-                if (current_recur < str.Length)
+                if (current_recur < 4)
                 {
                     for (int x = 0; x < str.Length; x++)
                     {
