@@ -18,9 +18,8 @@ namespace CustomEncryption
             get {
                 if (lastG == EncryptionStr) return lastB;
                 lastG = EncryptionStr;
-                var tt = getBytes(EncryptionStr);
-                lastB = tt;
-                return tt;
+                lastB = getBytes(EncryptionStr);
+                return lastB;
             }
            
         }
