@@ -24,7 +24,7 @@ namespace CustomEncryption
            
         }
         /// <summary>
-        /// 处注几种排列组合问题
+        /// 处理几种排列组合问题
         /// </summary>
         /// <returns></returns>
         public static List<string> getBytes(string str) {
@@ -37,10 +37,10 @@ namespace CustomEncryption
             {
                 StringBuilder sb2 = new StringBuilder();
                 sb2.Append(s);
-                var gg = str.ToCharArray().ToList().GetRange(rr + 1, str.Length - rr - 1);
-                var ff = str.ToCharArray().ToList().GetRange(0, rr);
-                var iii = gg.Concat(ff);
-                foreach (var s2 in iii.ToList().GetRange(0, 3))
+                var after = str.ToCharArray().ToList().GetRange(rr + 1, str.Length - rr - 1);
+                var before = str.ToCharArray().ToList().GetRange(0, rr);
+                var rest = after.Concat(before);
+                foreach (var s2 in rest.ToList().GetRange(0, 3))
                 {
                     sb2.Append(s2);
                 }
@@ -56,8 +56,8 @@ namespace CustomEncryption
                 }
             }
 
-            ss(0,string.Empty);
-            void ss(int current_recur, string temp)
+            permute(0,string.Empty);
+            void permute(int current_recur, string temp)
             {
                 if (current_recur < 4)
                 {
@@ -72,7 +72,7 @@ namespace CustomEncryption
                             {
                                 break;
                             }
-                            ss(current_recur + 1, rs);
+                            permute(current_recur + 1, rs);
                         }
                     }
                 }
